@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Main menu: starts the first level or quits.
+/// Main menu: starts the first level, quits, or turns the tutorials on and off.
 /// </summary>
 public class MainMenu : MonoBehaviour
 {
@@ -32,5 +32,15 @@ public class MainMenu : MonoBehaviour
 
         // Application.Quit does nothing in the editor, so the log line is the only sign there.
         Application.Quit();
+    }
+
+    /// <summary>
+    /// The tutorial toggle button: flips the "togglestates" that the tutorial scripts read (0 on, 1 off).
+    /// </summary>
+    public void ToggleTutorials()
+    {
+        int tutorialInt = PlayerPrefs.GetInt("togglestates") == 1 ? 0 : 1;
+        PlayerPrefs.SetInt("togglestates", tutorialInt);
+        Debug.Log(tutorialInt == 0 ? "Tutorials on" : "Tutorials off");
     }
 }
