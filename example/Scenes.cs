@@ -115,8 +115,8 @@ public static class Scenes
             upgradedPrefab = Gun("StandardUpgraded", "UG1StandardTurret", bullet, 2f), upgradeCost = 40 };
         shop.missileLauncher = new BlueprintTurret { prefab = Launcher("MissileLauncher", "Missile", rocket, 0.5f), cost = 70,
             upgradedPrefab = Launcher("MissileLauncherUpgraded", "UG1Missile", rocket, 1f), upgradeCost = 60 };
-        shop.laserBeamer = new BlueprintTurret { prefab = Laser("LaserBeamer", "Beamer", 30), cost = 80,
-            upgradedPrefab = Laser("LaserBeamerUpgraded", "UG1Beamer", 60), upgradeCost = 70 };
+        shop.laserBeamer = new BlueprintTurret { prefab = Gun("LaserBeamer", "Beamer", null, 1f, 30), cost = 80,
+            upgradedPrefab = Gun("LaserBeamerUpgraded", "UG1Beamer", null, 1f, 60), upgradeCost = 70 };
         Button standardButton = Button("ShopStandard", canvas, shop.SelectStandardTurret);
         Button("ShopMissile", canvas, shop.SelectMissileLauncher);
         Button("ShopLaser", canvas, shop.SelectLaserBeamer);
@@ -262,7 +262,8 @@ public static class Scenes
         return root;
     }
 
-    static GameObject Gun(string name, string body, GameObject bullet, float fireRate)
+    // A turret that fires bullets, or with a laser's damage over time a laser turret.
+    static GameObject Gun(string name, string body, GameObject bullet, float fireRate, int laserDamage = 0)
     {
         Turret turret = Mount(name, body, out Transform turretBody, out Transform firePoint).AddComponent<Turret>();
         turret.turretBody = turretBody;
@@ -270,6 +271,16 @@ public static class Scenes
         turret.bulletPrefab = bullet;
         turret.fireRate = fireRate;
         turret.gunshot = Make("Gunshot", turret.gameObject).AddComponent<AudioSource>();
+        if (laserDamage > 0)
+        {
+            turret.useLaser = true;
+            turret.damageOverTime = laserDamage;
+            turret.slowAmount = 0.5f;
+            turret.lineRenderer = Make("Beam", turret.gameObject).AddComponent<LineRenderer>();
+            turret.lineRenderer.enabled = false;
+            turret.laserEffect = Make("LaserImpact", turret.gameObject).AddComponent<ParticleSystem>();
+            turret.laser4 = Make("LaserSound", turret.gameObject).AddComponent<AudioSource>();
+        }
         return Host.Prefab(turret.gameObject);
     }
 
@@ -281,21 +292,6 @@ public static class Scenes
         launcher.bulletPrefab = rocket;
         launcher.fireRate = fireRate;
         return Host.Prefab(launcher.gameObject);
-    }
-
-    static GameObject Laser(string name, string body, int damageOverTime)
-    {
-        Turret turret = Mount(name, body, out Transform turretBody, out Transform firePoint).AddComponent<Turret>();
-        turret.useLaser = true;
-        turret.turretBody = turretBody;
-        turret.firePoint = firePoint;
-        turret.damageOverTime = damageOverTime;
-        turret.slowAmount = 0.5f;
-        turret.lineRenderer = Make("Beam", turret.gameObject).AddComponent<LineRenderer>();
-        turret.lineRenderer.enabled = false;
-        turret.laserEffect = Make("LaserImpact", turret.gameObject).AddComponent<ParticleSystem>();
-        turret.laser4 = Make("LaserSound", turret.gameObject).AddComponent<AudioSource>();
-        return Host.Prefab(turret.gameObject);
     }
 
     // UFO4 is speedy, Vimana jams turrets near it, and only lasers see the Orb.
