@@ -64,6 +64,7 @@ public static class Scenes
             stars.starB = Label("Star" + n + "B", group, "*", false).gameObject;
             stars.starC = Label("Star" + n + "C", group, "*", false).gameObject;
         }
+        Button("Menu", canvas, () => selector.Select("MainMenu"));
         LCTutorial tutorial = master.AddComponent<LCTutorial>();
         tutorial.otherButton = selector.levelButtons[1];
         tutorial.turretButton = selector.levelButtons[0];
