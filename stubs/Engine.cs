@@ -28,7 +28,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return other is Object o && this == o; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         // Copies the hierarchy and its components' fields; references inside it point at the copies.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
@@ -220,7 +219,6 @@ namespace UnityEngine
         internal static bool building, mouseClicked, mouseDown, pointerOverUI;
 
         public static void Register(string name, Action build) { scenes[name] = build; }
-        public static IEnumerable<GameObject> Roots { get { return roots.ToList(); } }
 
         // Takes a built object out of the scene: a template for Instantiate, never updated or found.
         public static GameObject Prefab(GameObject template)
@@ -255,7 +253,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
             mouseDown = mouseClicked;
             mouseClicked = false;
             List<MonoBehaviour> scripts = All().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
