@@ -238,7 +238,7 @@ public class Turret : MonoBehaviour
 
         laserEffect.transform.position = target.position;
 
-        if(targetEnemy.isSpeedy)
+        if(targetEnemy != null && targetEnemy.isSpeedy)
         {
             targetEnemy.LaserSpeedUp();
         }
@@ -262,7 +262,7 @@ public class Turret : MonoBehaviour
        if (bullet != null)
        bullet.Seek(target);
 
-    if(targetEnemy.isSpeedy)
+    if(targetEnemy != null && targetEnemy.isSpeedy)
         {
             targetEnemy.SpeedUp();
         }
