@@ -63,8 +63,9 @@ public class LCTutorial : MonoBehaviour
 
         else if (popUpIndex == 1)
         {
-            // Runs every frame while at step 1, so the same listener is added again each frame;
-            // ButtonClicked only sets a flag, so repeats are harmless.
+            // Runs every frame while at step 1; removing the listener first keeps a single one on
+            // the button.
+            turretButton.onClick.RemoveListener(ButtonClicked);
             turretButton.onClick.AddListener(ButtonClicked);
             if (buttonPressed)
             {

@@ -57,8 +57,9 @@ public class Tutorial : MonoBehaviour
 
           if (popUpIndex == 0)
         {
-            // ButtonClicked only sets a flag, so registering it on several frames has the same
-            // effect as registering it once.
+            // Runs every frame at this step; removing the listener first keeps a single one on the
+            // button.
+            turretButton.onClick.RemoveListener(ButtonClicked);
             turretButton.onClick.AddListener(ButtonClicked);
             if(buttonPressed)
             {
@@ -92,6 +93,7 @@ public class Tutorial : MonoBehaviour
         }
          else if (popUpIndex == 4)
         {
+            rushButton.onClick.RemoveListener(RushButtonClicked);
             rushButton.onClick.AddListener(RushButtonClicked);
             if(button1Pressed)
             {

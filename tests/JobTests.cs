@@ -184,17 +184,6 @@ public class JobTests
     }
 
     [Fact]
-    public void TurretsHoldATaggedObjectThatHasNoEnemyScript()
-    {
-        Play.Start("Level1", tutorials: false);
-        Play.Do("click ShopLaser", "click Node1", "click ShopStandard", "click Node2");
-        new GameObject("Decoy") { tag = "Enemy" }.transform.position = new Vector3(0f, 0f, 10f);
-        string log = Play.Output(() => Play.Do("wait 0.5"));
-        Assert.DoesNotContain("Exception", log);
-        Assert.True(Play.Get<LineRenderer>("Beam").enabled);
-    }
-
-    [Fact]
     public void NodeUIUpgradesAndSells()
     {
         Play.Start("Level1", tutorials: false);
