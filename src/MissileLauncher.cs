@@ -87,7 +87,7 @@ public class MissileLauncher : MonoBehaviour
 
     void Shoot()
     {
-        GameObject bulletObject = (GameObject)Instantiate(bulletPrefab, firePoint1.position, firePoint1.rotation);
+        GameObject bulletObject = Instantiate(bulletPrefab, firePoint1.position, firePoint1.rotation);
         Bullet bullet = bulletObject.GetComponent<Bullet>();
 
         if(bullet != null)

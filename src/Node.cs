@@ -74,7 +74,7 @@ public class Node : MonoBehaviour
         PlayerStats.Money -= blueprint.cost;
 
         // Creation of turret here
-        GameObject turretObject = (GameObject)Instantiate(blueprint.prefab, GetBuildPosition(), Quaternion.identity);
+        GameObject turretObject = Instantiate(blueprint.prefab, GetBuildPosition(), Quaternion.identity);
 
         // Turret stored in Node to help happen things
         turret = turretObject;
@@ -83,7 +83,7 @@ public class Node : MonoBehaviour
         blueprintTurret = blueprint;
 
         // Calls for effects when building a turret
-        GameObject effect = (GameObject)Instantiate(buildManager.buildEffect, GetBuildPosition(), Quaternion.identity);
+        GameObject effect = Instantiate(buildManager.buildEffect, GetBuildPosition(), Quaternion.identity);
         // The effect removes itself after three seconds.
         Destroy(effect, 3f);
     }
@@ -107,13 +107,13 @@ public class Node : MonoBehaviour
         Destroy(turret);
 
         // Calls upon instantiation of new instance
-        GameObject turretObject = (GameObject)Instantiate(blueprintTurret.upgradedPrefab, GetBuildPosition(), Quaternion.identity);
+        GameObject turretObject = Instantiate(blueprintTurret.upgradedPrefab, GetBuildPosition(), Quaternion.identity);
 
         // Updates existing turret in script to new tweaked instance of turret
         turret = turretObject;
 
         // Effects
-        GameObject effect = (GameObject)Instantiate(buildManager.buildEffect, GetBuildPosition(), Quaternion.identity);
+        GameObject effect = Instantiate(buildManager.buildEffect, GetBuildPosition(), Quaternion.identity);
         // IsUpgraded is set last and is what NodeUI uses to block a second upgrade.
         Destroy(effect, 3f);
 
@@ -135,7 +135,7 @@ public class Node : MonoBehaviour
         PlayerStats.Money += blueprintTurret.GetSellAmount();
 
         // Effect for selling
-        GameObject effect = (GameObject)Instantiate(buildManager.sellEffect, GetBuildPosition(), Quaternion.identity);
+        GameObject effect = Instantiate(buildManager.sellEffect, GetBuildPosition(), Quaternion.identity);
         Destroy(effect, 3f);
 
         // Removes turret from Scene and resets node data

@@ -256,7 +256,7 @@ public class Turret : MonoBehaviour
             gunshot.Play();
         }
 
-        GameObject bulletGO = (GameObject)Instantiate(bulletPrefab, firePoint.position, firePoint.rotation);
+        GameObject bulletGO = Instantiate(bulletPrefab, firePoint.position, firePoint.rotation);
         Bullet bullet = bulletGO.GetComponent<Bullet>();
 
        if (bullet != null)
