@@ -77,26 +77,23 @@ public class WaveSpawner : MonoBehaviour
             isOnCoolDown = false;
         }
 
-        if (EnemiesAlive > 0)
-		{
-        }
-		else
+        if (EnemiesAlive <= 0)
 		{
 			// Win needs every wave started and no enemies alive, checked only while the player
 			// still has health.
 			if (waveNumber == waves.Length && PlayerStats.PlayerHealth > 0)
 			{
 				gameManager.WinLevel();
-				base.enabled = false;
+				enabled = false;
 			}
 			if (isTwoSpawns && waveNumberA == waveAs.Length && PlayerStats.PlayerHealth > 0)
 			{
 				gameManager.WinLevel();
-				base.enabled = false;
+				enabled = false;
 			}
 			// The countdown only runs while the field is empty, so the next wave waits for the
 			// last enemy to die.
-			if ((double)countdown <= 0.0 && EnemiesAlive <= 0)
+			if (countdown <= 0f && EnemiesAlive <= 0)
 			{
 				StartCoroutine(SpawnWave());
 				if (isTwoSpawns)
@@ -174,13 +171,13 @@ public class WaveSpawner : MonoBehaviour
     }
 	private void SpawnEnemy(GameObject enemy)
 	{
-		UnityEngine.Object.Instantiate(enemy, spawnPoint.position, spawnPoint.rotation);
+		Instantiate(enemy, spawnPoint.position, spawnPoint.rotation);
 	}
 
 	private void SpawnEnemyA(GameObject enemyA)
 	{
-		Enemy component = UnityEngine.Object.Instantiate(enemyA, spawnPointA.position, spawnPointA.rotation).GetComponent<Enemy>();
+		Enemy enemy = Instantiate(enemyA, spawnPointA.position, spawnPointA.rotation).GetComponent<Enemy>();
 		// Marks the enemy as being on the second path.
-		component.spawnA = true;
+		enemy.spawnA = true;
 	}
 }

@@ -7,10 +7,10 @@ public class Waypoints1 : MonoBehaviour
 	private void Awake()
 	{
 		// Children are read in hierarchy order, which sets the path order.
-		points = new Transform[base.transform.childCount];
+		points = new Transform[transform.childCount];
 		for (int i = 0; i < points.Length; i++)
 		{
-			points[i] = base.transform.GetChild(i);
+			points[i] = transform.GetChild(i);
 		}
 	}
 }
