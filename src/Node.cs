@@ -51,7 +51,7 @@ public class Node : MonoBehaviour
             return;
         }
 
-        // Options cannot be built due to money in the bank
+        // Nothing can be built until a turret is chosen in the shop
         if (!buildManager.CanBuild)
             return;
 
@@ -73,11 +73,8 @@ public class Node : MonoBehaviour
         // Counter to update display to player of amount of money
         PlayerStats.Money -= blueprint.cost;
 
-        // Creation of turret here
-        GameObject turretObject = Instantiate(blueprint.prefab, GetBuildPosition(), Quaternion.identity);
-
-        // Turret stored in Node to help happen things
-        turret = turretObject;
+        // Creation of turret here, stored in the Node
+        turret = Instantiate(blueprint.prefab, GetBuildPosition(), Quaternion.identity);
 
         // Get blueprint turret
         blueprintTurret = blueprint;
@@ -106,17 +103,14 @@ public class Node : MonoBehaviour
         // Removes existing turret
         Destroy(turret);
 
-        // Calls upon instantiation of new instance
-        GameObject turretObject = Instantiate(blueprintTurret.upgradedPrefab, GetBuildPosition(), Quaternion.identity);
-
-        // Updates existing turret in script to new tweaked instance of turret
-        turret = turretObject;
+        // Updates existing turret in script to a new instance of the upgraded turret
+        turret = Instantiate(blueprintTurret.upgradedPrefab, GetBuildPosition(), Quaternion.identity);
 
         // Effects
         GameObject effect = Instantiate(buildManager.buildEffect, GetBuildPosition(), Quaternion.identity);
-        // IsUpgraded is set last and is what NodeUI uses to block a second upgrade.
         Destroy(effect, 3f);
 
+        // IsUpgraded is set last and is what NodeUI uses to block a second upgrade.
         // Updates node that turret instance is an upgraded instance for later potential manipulation
         IsUpgraded = true;
     }
@@ -131,7 +125,7 @@ public class Node : MonoBehaviour
             PlayerStats.Money += blueprintTurret.GetSellAmount();
         }
 
-        // Increments player money to avoid future confusion
+        // Refunds half the original price
         PlayerStats.Money += blueprintTurret.GetSellAmount();
 
         // Effect for selling
@@ -144,7 +138,7 @@ public class Node : MonoBehaviour
         blueprintTurret = null;
     }
 
-    // Method for interaction with the turret and ranger around the turret
+    // Method for interaction with the turret and range around the turret
     // This is with the focus on the range around the turret when mouse is hovering over it.
     void OnMouseEnter()
     {
@@ -161,7 +155,7 @@ public class Node : MonoBehaviour
         if (EventSystem.current.IsPointerOverGameObject())
             return;
 
-        // Options cannot be built due to money in the bank
+        // Nothing can be built until a turret is chosen in the shop
         if (!buildManager.CanBuild)
             return;
 
@@ -176,7 +170,7 @@ public class Node : MonoBehaviour
         }
     }
 
-    // Method for interaction with the turret and ranger around the turret
+    // Method for interaction with the turret and range around the turret
     // This is with the focus on the range around the turret when mouse is no longer
     // hovering over the turret.
     void OnMouseExit()
