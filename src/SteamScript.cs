@@ -33,8 +33,7 @@ public class SteamScript : MonoBehaviour
     {
             if(SteamManager.Initialized)
         {
-            string name = SteamFriends.GetPersonaName();
-            Debug.Log(name);
+            Debug.Log(SteamFriends.GetPersonaName());
         }
  
     }
