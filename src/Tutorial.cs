@@ -10,7 +10,7 @@ public class Tutorial : MonoBehaviour
 
    public WaveSpawner waveSpawner;
    bool buttonPressed;
-   bool button1Pressed;
+   bool rushButtonPressed;
    public Button turretButton;
    public Button rushButton;
    
@@ -95,7 +95,7 @@ public class Tutorial : MonoBehaviour
         {
             rushButton.onClick.RemoveListener(RushButtonClicked);
             rushButton.onClick.AddListener(RushButtonClicked);
-            if(button1Pressed)
+            if(rushButtonPressed)
             {
                 popUpIndex++;
             }
@@ -129,7 +129,7 @@ public class Tutorial : MonoBehaviour
 
                 void RushButtonClicked()
         {
-            button1Pressed = true;
+            rushButtonPressed = true;
            }
 
  }
