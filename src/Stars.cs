@@ -39,294 +39,294 @@ public class Stars : MonoBehaviour
         {
             // The count is read after LoadStuff above, so it reflects the save file rather than
             // any value set in the scene.
-            int tempValue = gameManager.level1Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level1Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 2)
         {
-            int tempValue = gameManager.level2Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level2Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 3)
         {
-            int tempValue = gameManager.level3Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level3Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 4)
         {
-            int tempValue = gameManager.level4Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level4Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 5)
         {
-            int tempValue = gameManager.level5Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level5Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 6)
         {
-            int tempValue = gameManager.level6Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level6Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 7)
         {
-            int tempValue = gameManager.level7Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level7Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 8)
         {
-            int tempValue = gameManager.level8Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level8Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 9)
         {
-            int tempValue = gameManager.level9Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level9Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 10)
         {
-            int tempValue = gameManager.level10Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level10Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 11)
         {
-            int tempValue = gameManager.level11Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level11Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 12)
         {
-            int tempValue = gameManager.level12Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level12Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 13)
         {
-            int tempValue = gameManager.level13Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level13Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 14)
         {
-            int tempValue = gameManager.level14Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level14Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 15)
         {
-            int tempValue = gameManager.level15Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level15Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 16)
         {
-            int tempValue = gameManager.level16Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level16Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 17)
         {
-            int tempValue = gameManager.level17Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level17Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 18)
         {
-            int tempValue = gameManager.level18Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level18Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 19)
         {
-            int tempValue = gameManager.level19Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level19Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 20)
         {
-            int tempValue = gameManager.level20Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level20Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
         }
         if (starNumber == 21)
         {
-            int tempValue = gameManager.level21Stars;
-            if(tempValue>=1){
+            int starCount = gameManager.level21Stars;
+            if(starCount>=1){
                 starA.SetActive(true);
                     }
-            if(tempValue>=2){
+            if(starCount>=2){
                 starB.SetActive(true);
             }
-            if(tempValue>=3){
+            if(starCount>=3){
                 starC.SetActive(true);
             }
 
